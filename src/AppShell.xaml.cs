@@ -1,0 +1,12 @@
+using OptiScoutSettingTool.Views;
+
+namespace OptiScoutSettingTool
+{
+    public partial class AppShell : Shell
+    {
+        public AppShell()
+        {
+            InitializeComponent();
+        }
+    }
+}
