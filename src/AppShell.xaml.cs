@@ -1,5 +1,3 @@
-using OptiScoutSettingTool.Views;
-
 namespace OptiScoutSettingTool
 {
     public partial class AppShell : Shell

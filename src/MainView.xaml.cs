@@ -375,7 +375,7 @@ public partial class MainView : ContentPage
         List<string> copySettingErr = new List<string>();
 
         //コピー枚数（幅）チェック
-        if (double.Parse(osm.CopyNumH) < 1 || double.Parse(osm.CopyNumH) > 9999)
+        if (double.Parse(osm.CopyNumW) < 1 || double.Parse(osm.CopyNumW) > 9999)
         {
             copySettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr,Resouce.CopyNum,1, 9999));
         }
@@ -426,7 +426,7 @@ public partial class MainView : ContentPage
         //レジマーク設定エラー用
         List<string> registerMarkSettingErr = new List<string>();
 
-        if (osm.RegisterMarkType.Value != OptiScoutSettingTool.Common.RegisterMarkShape.NothingSelected)
+        if (osm.RegisterMarkType.Value != OptiScoutSettingTool.Common.RegisterMarkShape.None)
         {
             double? mxCutPintLength = null;
             if (DataManager.Instance.CutSpotColorDataJson != null)
@@ -509,7 +509,7 @@ public partial class MainView : ContentPage
             }
 
             //分割線
-            if (osm.RegisterMarkSplitDir.Value != Common.SplitDir.Nothingselected)
+            if (osm.RegisterMarkSplitDir.Value != Common.RegisterMarkSplitDir.None)
             {
                 if (osm.RegisterMarkSplitNum < 2 || osm.RegisterMarkSplitNum > 10)
                 {

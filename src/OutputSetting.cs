@@ -5,7 +5,6 @@ using OptiScoutSettingTool.Data;
 using OptiScoutSettingTool.IPC;
 using OptiScoutSettingTool.JsonAccess.Data;
 using OptiScoutSettingTool.MaterialServerAccess;
-using OptiScoutSettingTool.Pages;
 using OptiScoutSettingTool.ViewModel;
 using System.Net;
 namespace OptiScoutSettingTool;
@@ -27,7 +26,7 @@ public partial class OutputSetting : ContentView
 
     public OutputSettingModel GetModelData()
     {
-        return _model.DeepCopy<OutputSettingModel>();
+        return Utility.DeepCopy(_model);
     }
 
     private async void btnMaterialListGet_Clicked(object sender, EventArgs e)
