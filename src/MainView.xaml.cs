@@ -375,13 +375,13 @@ public partial class MainView : ContentPage
         List<string> copySettingErr = new List<string>();
 
         //コピー枚数（幅）チェック
-        if (double.Parse(osm.CopyNumW) < 1 || double.Parse(osm.CopyNumW) > 9999)
+        if (!double.TryParse(osm.CopyNumW, out double copyNumW) || copyNumW < 1 || copyNumW > 9999)
         {
             copySettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr,Resouce.CopyNum,1, 9999));
         }
 
         //コピー枚数（高さ）チェック
-        if (double.Parse(osm.CopyNumH) < 1 || double.Parse(osm.CopyNumH) > 9999)
+        if (!double.TryParse(osm.CopyNumH, out double copyNumH) || copyNumH < 1 || copyNumH > 9999)
         {
             copySettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CopyNum, 1, 9999));
         }
@@ -389,13 +389,13 @@ public partial class MainView : ContentPage
         //コピー間隔（幅）チェック
         if (prm.UnitSetting.Value == OptiScoutSettingTool.Common.Unit.Mm)
         {
-            if (double.Parse(osm.CopySpaseW) < 0 || double.Parse(osm.CopySpaseW) > 1000)
+            if (!double.TryParse(osm.CopySpaseW, out double copySpaseW) || copySpaseW < 0 || copySpaseW > 1000)
             {
                 copySettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CopySpace, 0, 1000));
             }
 
             //コピー間隔（高さ）チェック
-            if (double.Parse(osm.CopySpaseH) < 0 || double.Parse(osm.CopySpaseH) > 1000)
+            if (!double.TryParse(osm.CopySpaseH, out double copySpaseH) || copySpaseH < 0 || copySpaseH > 1000)
             {
                 copySettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CopySpace, 0, 1000));
             }
@@ -403,13 +403,13 @@ public partial class MainView : ContentPage
         else
         {
             Const cc = new Const();
-            if (double.Parse(osm.CopySpaseW) < cc.COPY_SPACE_INCH_MIN || double.Parse(osm.CopySpaseW) > cc.COPY_SPACE_INCH_MAX)
+            if (!double.TryParse(osm.CopySpaseW, out double copySpaseW) || copySpaseW < cc.COPY_SPACE_INCH_MIN || copySpaseW > cc.COPY_SPACE_INCH_MAX)
             {
                 copySettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CopySpace, cc.COPY_SPACE_INCH_MIN, cc.COPY_SPACE_INCH_MAX));
             }
 
             //コピー間隔（高さ）チェック
-            if (double.Parse(osm.CopySpaseH) < cc.COPY_SPACE_INCH_MIN || double.Parse(osm.CopySpaseH) > cc.COPY_SPACE_INCH_MAX)
+            if (!double.TryParse(osm.CopySpaseH, out double copySpaseH) || copySpaseH < cc.COPY_SPACE_INCH_MIN || copySpaseH > cc.COPY_SPACE_INCH_MAX)
             {
                 copySettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CopySpace, cc.COPY_SPACE_INCH_MIN, cc.COPY_SPACE_INCH_MAX));
             }
@@ -435,7 +435,7 @@ public partial class MainView : ContentPage
             }
             if (prm.UnitSetting.Value == OptiScoutSettingTool.Common.Unit.Mm)
             {
-                if (double.Parse(osm.RegisterMarkSize) < 4 || double.Parse(osm.RegisterMarkSize) > 40)
+                if (!double.TryParse(osm.RegisterMarkSize, out double registerMarkSize) || registerMarkSize < 4 || registerMarkSize > 40)
                 {
                     //エラーメッセージ出力
                     registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkSize, 4, 40));
@@ -445,7 +445,7 @@ public partial class MainView : ContentPage
                 if (osm.RegisterMarkType.Value == Common.RegisterMarkShape.Inside 
                         || osm.RegisterMarkType.Value == Common.RegisterMarkShape.Outside)
                 {
-                    if (double.Parse(osm.RegisterMarkWidth) < 0.3 || double.Parse(osm.RegisterMarkWidth) > 2)
+                    if (!double.TryParse(osm.RegisterMarkWidth, out double registerMarkWidth) || registerMarkWidth < 0.3 || registerMarkWidth > 2)
                     {
                         //エラーメッセージ出力
                         registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkWidth, 0.3, 2));
@@ -453,14 +453,14 @@ public partial class MainView : ContentPage
                 }
 
 
-                if (double.Parse(osm.RegisterMarkOffset) < 0 || double.Parse(osm.RegisterMarkOffset) > 40)
+                if (!double.TryParse(osm.RegisterMarkOffset, out double registerMarkOffset) || registerMarkOffset < 0 || registerMarkOffset > 40)
                 {
                     //エラーメッセージ出力
                     registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkOffset, 0, 40));
                 }
 
-                if (double.Parse(osm.RegisterMarkAddTerm) < 0 
-                        || double.Parse(osm.RegisterMarkAddTerm) > mxCutPintLength)
+                if (!double.TryParse(osm.RegisterMarkAddTerm, out double registerMarkAddTerm) || registerMarkAddTerm < 0 
+                        || registerMarkAddTerm > mxCutPintLength)
                 {
                     //エラーメッセージ出力
                     registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkAddTerm, 0, mxCutPintLength));
@@ -470,7 +470,7 @@ public partial class MainView : ContentPage
             {
 
                 Const cc = new Const();
-                if (double.Parse(osm.RegisterMarkSize) < cc.REGISTER_MARK_SIZE_INCH_MIN || double.Parse(osm.RegisterMarkSize) > cc.REGISTER_MARK_SIZE_INCH_MAX)
+                if (!double.TryParse(osm.RegisterMarkSize, out double registerMarkSize) || registerMarkSize < cc.REGISTER_MARK_SIZE_INCH_MIN || registerMarkSize > cc.REGISTER_MARK_SIZE_INCH_MAX)
                 {
                     //エラーメッセージ出力
                     registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkSize, cc.REGISTER_MARK_SIZE_INCH_MIN, cc.REGISTER_MARK_SIZE_INCH_MAX));
@@ -480,7 +480,7 @@ public partial class MainView : ContentPage
                 if (osm.RegisterMarkType.Value == Common.RegisterMarkShape.Inside 
                         || osm.RegisterMarkType.Value == Common.RegisterMarkShape.Outside)
                 {
-                    if (double.Parse(osm.RegisterMarkWidth) < cc.REGISTER_MARK_WIDTH_INCH_MIN || double.Parse(osm.RegisterMarkWidth) > cc.REGISTER_MARK_WIDTH_INCH_MAX)
+                    if (!double.TryParse(osm.RegisterMarkWidth, out double registerMarkWidth) || registerMarkWidth < cc.REGISTER_MARK_WIDTH_INCH_MIN || registerMarkWidth > cc.REGISTER_MARK_WIDTH_INCH_MAX)
                     {
                         //エラーメッセージ出力
                         registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkWidth, cc.REGISTER_MARK_WIDTH_INCH_MIN,cc.REGISTER_MARK_WIDTH_INCH_MAX));
@@ -488,7 +488,7 @@ public partial class MainView : ContentPage
                 }
 
 
-                if (double.Parse(osm.RegisterMarkOffset) < cc.REGISTER_MARK_OFFSET_INCH_MIN || double.Parse(osm.RegisterMarkOffset) > cc.REGISTER_MARK_OFFSET_INCH_MAX)
+                if (!double.TryParse(osm.RegisterMarkOffset, out double registerMarkOffset) || registerMarkOffset < cc.REGISTER_MARK_OFFSET_INCH_MIN || registerMarkOffset > cc.REGISTER_MARK_OFFSET_INCH_MAX)
                 {
                     //エラーメッセージ出力
                     registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkOffset, cc.REGISTER_MARK_OFFSET_INCH_MIN,cc.REGISTER_MARK_OFFSET_INCH_MAX));
@@ -498,8 +498,8 @@ public partial class MainView : ContentPage
                     mxCutPintLength= Utility.ConvMmToInch((double)mxCutPintLength);
                 }
 
-                if (double.Parse(osm.RegisterMarkAddTerm) < cc.REGISTER_MARK_OFFSET_INCH_MIN 
-                        || double.Parse(osm.RegisterMarkAddTerm) > mxCutPintLength)
+                if (!double.TryParse(osm.RegisterMarkAddTerm, out double registerMarkAddTerm) || registerMarkAddTerm < cc.REGISTER_MARK_OFFSET_INCH_MIN 
+                        || registerMarkAddTerm > mxCutPintLength)
                 {
                     //エラーメッセージ出力
                     registerMarkSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.RegisterMarkAddTerm, cc.REGISTER_MARK_ADD_TERM_INCH_MIN, mxCutPintLength));
@@ -530,18 +530,18 @@ public partial class MainView : ContentPage
         //コードサイズ
         if (prm.UnitSetting.Value == OptiScoutSettingTool.Common.Unit.Mm)
         {
-            if (double.Parse(osm.CodeSize) < 10 || double.Parse(osm.CodeSize) > 50)
+            if (!double.TryParse(osm.CodeSize, out double codeSize) || codeSize < 10 || codeSize > 50)
             {
                 //エラーメッセージ出力
                 codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeSize, 10, 50));
             }
             //コード位置
-            if (double.Parse(osm.CodeOffsetX) < 10 || double.Parse(osm.CodeOffsetX) > 50)
+            if (!double.TryParse(osm.CodeOffsetX, out double codeOffsetX) || codeOffsetX < 10 || codeOffsetX > 50)
             {
                 //エラーメッセージ出力
                 codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeOffset, 10, 50));
             }
-            if (double.Parse(osm.CodeOffsetY) < 0 || double.Parse(osm.CodeOffsetY) > 50)
+            if (!double.TryParse(osm.CodeOffsetY, out double codeOffsetY) || codeOffsetY < 0 || codeOffsetY > 50)
             {
                 //エラーメッセージ出力
                 codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeOffsetPrintData, 0, 50));
@@ -550,18 +550,18 @@ public partial class MainView : ContentPage
         else
         {
             Const cc = new Const();
-            if ( double.Parse(osm.CodeSize) < cc.CODE_SIZE_INCH_MIN || double.Parse(osm.CodeSize) > cc.CODE_SIZE_INCH_MAX)
+            if ( !double.TryParse(osm.CodeSize, out double codeSize) || codeSize < cc.CODE_SIZE_INCH_MIN || codeSize > cc.CODE_SIZE_INCH_MAX)
             {
                 //エラーメッセージ出力
                 codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeSize, cc.CODE_SIZE_INCH_MIN, cc.CODE_SIZE_INCH_MAX));
             }
             //コード位置
-            if (double.Parse(osm.CodeOffsetX) < cc.CODE_OFFSET_INCH_MIN || double.Parse(osm.CodeOffsetX) > cc.CODE_OFFSET_INCH_MAX)
+            if (!double.TryParse(osm.CodeOffsetX, out double codeOffsetX) || codeOffsetX < cc.CODE_OFFSET_INCH_MIN || codeOffsetX > cc.CODE_OFFSET_INCH_MAX)
             {
                 //エラーメッセージ出力
                 codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeOffset, cc.CODE_OFFSET_INCH_MIN, cc.CODE_OFFSET_INCH_MAX));
             }
-            if (double.Parse(osm.CodeOffsetY) < cc.CODE_PRINT_SOFFSET_INCH_MIN || double.Parse(osm.CodeOffsetY) > cc.CODE_PRINT_OFFSET_INCH_MAX)
+            if (!double.TryParse(osm.CodeOffsetY, out double codeOffsetY) || codeOffsetY < cc.CODE_PRINT_SOFFSET_INCH_MIN || codeOffsetY > cc.CODE_PRINT_OFFSET_INCH_MAX)
             {
                 //エラーメッセージ出力
                 codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeOffsetPrintData, cc.CODE_PRINT_SOFFSET_INCH_MIN, cc.CODE_PRINT_OFFSET_INCH_MAX));
