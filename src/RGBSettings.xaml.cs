@@ -39,8 +39,10 @@ public partial class RGBSettings : ContentPage
                 && 0 <= g && g <= 255
                 && 0 <= b && b <= 255)
             {
-                _resultColor.SetResult(Color.FromRgb(r, g, b));
-                await Navigation.PopAsync();
+                if (_resultColor.TrySetResult(Color.FromRgb(r, g, b)))
+                {
+                    await Navigation.PopAsync();
+                }
             }
             else
             {
@@ -62,6 +64,7 @@ public partial class RGBSettings : ContentPage
     /// <param name="e"></param>
     private async void btnCancel_Clicked(object sender, EventArgs e)
     {
+        _resultColor.TrySetResult(_color);
         await Navigation.PopAsync();
     }
 }
