@@ -123,6 +123,7 @@ public partial class OutputSetting : ContentView
             async Task<string> WaitMethod(string ip, int port)
             {
                 string retMsg = Resouce.ErrMaterialServerConnect;
+                DataManager.Instance.MaterialMethods = null;
                 if (IPAddress.TryParse(ip, out IPAddress? address))
                 {
                     OxfCmd_GetMaterialMethod sendData = new OxfCmd_GetMaterialMethod()
@@ -295,11 +296,13 @@ public partial class OutputSetting : ContentView
                     else
                     {
                         data.Method = Resouce.CutInfoNoMethod;
+                        spotColor.MaterialMethod = null;
                     }
                 }
                 else
                 {
                     data.Method = Resouce.CutInfoNoMethod;
+                    spotColor.MaterialMethod = null;
                 }
 
                 dataList.Add(data);
