@@ -561,10 +561,10 @@ public partial class MainView : ContentPage
                 //エラーメッセージ出力
                 codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeOffset, cc.CODE_OFFSET_INCH_MIN, cc.CODE_OFFSET_INCH_MAX));
             }
-            if (!double.TryParse(osm.CodeOffsetY, out double codeOffsetY) || codeOffsetY < cc.CODE_PRINT_SOFFSET_INCH_MIN || codeOffsetY > cc.CODE_PRINT_OFFSET_INCH_MAX)
+            if (!double.TryParse(osm.CodeOffsetY, out double codeOffsetY) || codeOffsetY < cc.CODE_PRINT_OFFSET_INCH_MIN || codeOffsetY > cc.CODE_PRINT_OFFSET_INCH_MAX)
             {
                 //エラーメッセージ出力
-                codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeOffsetPrintData, cc.CODE_PRINT_SOFFSET_INCH_MIN, cc.CODE_PRINT_OFFSET_INCH_MAX));
+                codeSettingErr.Add(" －" + string.Format(Resouce.ErrCheck_RangeErr, Resouce.CodeOffsetPrintData, cc.CODE_PRINT_OFFSET_INCH_MIN, cc.CODE_PRINT_OFFSET_INCH_MAX));
             }
         }
 

@@ -32,7 +32,7 @@ namespace OptiScoutSettingTool.Common
         public double CODE_SIZE_INCH_MAX { get; } = Utility.ConvMmToInch(50);
         public double CODE_OFFSET_INCH_MIN { get; } = Utility.ConvMmToInch(10);
         public double CODE_OFFSET_INCH_MAX { get; } = Utility.ConvMmToInch(50);
-        public double CODE_PRINT_SOFFSET_INCH_MIN { get; } = Utility.ConvMmToInch(0);
+        public double CODE_PRINT_OFFSET_INCH_MIN { get; } = Utility.ConvMmToInch(0);
         public double CODE_PRINT_OFFSET_INCH_MAX { get; } = Utility.ConvMmToInch(50);
     }
 }
