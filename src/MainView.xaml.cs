@@ -498,7 +498,7 @@ public partial class MainView : ContentPage
                     mxCutPintLength= Utility.ConvMmToInch((double)mxCutPintLength);
                 }
 
-                if (!double.TryParse(osm.RegisterMarkAddTerm, out double registerMarkAddTerm) || registerMarkAddTerm < cc.REGISTER_MARK_OFFSET_INCH_MIN 
+                if (!double.TryParse(osm.RegisterMarkAddTerm, out double registerMarkAddTerm) || registerMarkAddTerm < cc.REGISTER_MARK_ADD_TERM_INCH_MIN 
                         || registerMarkAddTerm > mxCutPintLength)
                 {
                     //エラーメッセージ出力
@@ -760,7 +760,7 @@ public partial class MainView : ContentPage
         }
 
         //レジスターマークモード（常に3)
-        cutConditionParamJson.RegisterMarkInfo.RegisterMarkMode = 3;
+        cutConditionParamJson.RegisterMarkInfo.RegisterMarkMode = (int)RegisterMarkMode.Condition;
 
         if(vmPreferences.UnitSetting.Value == OptiScoutSettingTool.Common.Unit.Mm)
         {
@@ -786,7 +786,7 @@ public partial class MainView : ContentPage
         {
             cutConditionParamJson.CodeInfo.CodeSize.Width = OptiScoutSettingTool.Common.Utility.ConvDouble(vmOutputSetting.CodeSize);
             cutConditionParamJson.CodeInfo.CodeSize.Height = OptiScoutSettingTool.Common.Utility.ConvDouble(vmOutputSetting.CodeSize);
-            cutConditionParamJson.CodeInfo.CodeOffset.XVal = OptiScoutSettingTool.Common.Utility.ConvDouble(vmOutputSetting.CodeOffsetX); ;
+            cutConditionParamJson.CodeInfo.CodeOffset.XVal = OptiScoutSettingTool.Common.Utility.ConvDouble(vmOutputSetting.CodeOffsetX);
             cutConditionParamJson.CodeInfo.CodeOffset.YVal = OptiScoutSettingTool.Common.Utility.ConvDouble(vmOutputSetting.CodeOffsetY);
         }
         else
