@@ -144,10 +144,10 @@ public partial class MainView : ContentPage
                 if(errorList != null && errorList.Count > 0)
                 {
                     //エラーメッセージ作成
-                    string sr = string.Join(System.Environment.NewLine,  errorList);
+                    string errMsg = string.Join(System.Environment.NewLine,  errorList);
 
                     //メッセージ出力
-                    await DisplayAlert("Alert", sr, Resouce.ButtonOK);
+                    await DisplayAlert("Alert", errMsg, Resouce.ButtonOK);
 
                     return;
                 }
@@ -313,9 +313,7 @@ public partial class MainView : ContentPage
     private PreferenseSetting? LoadPreferences()
     {
 
-        var preferenseSetting = PreferenseSetting.ReadFromJson(Common.Const.APP_SETTING_FILE);
-
-        return preferenseSetting;
+        return PreferenseSetting.ReadFromJson(Common.Const.APP_SETTING_FILE);
     }
 
     /// <summary>
@@ -340,9 +338,7 @@ public partial class MainView : ContentPage
             return null;
         }
 
-        var cutConditionJson= CutConditionParamJson.ReadFromJson(filePath);
-        
-        return cutConditionJson;
+        return CutConditionParamJson.ReadFromJson(filePath);
     }
 
   
@@ -828,17 +824,17 @@ public partial class MainView : ContentPage
     {
         try
         {
-            var Pwk = ((Preferences)vwPreferences).GetModelData();
-            if (Pwk != null)
+            var vmPreferences = ((Preferences)vwPreferences).GetModelData();
+            if (vmPreferences != null)
             {
                 if (DataManager.Instance.PreferenseSetting == null)
                 {
                     DataManager.Instance.PreferenseSetting = new PreferenseSetting();
                 }
-                DataManager.Instance.PreferenseSetting.Unit = Pwk.UnitSetting.Value;
-                DataManager.Instance.PreferenseSetting.IPAddress = Pwk.IPAddress;
-                DataManager.Instance.PreferenseSetting.Port = OptiScoutSettingTool.Common.Utility.ConvInt(Pwk.Port);
-                DataManager.Instance.PreferenseSetting.OXFOutputPath = Pwk.OutputPath;
+                DataManager.Instance.PreferenseSetting.Unit = vmPreferences.UnitSetting.Value;
+                DataManager.Instance.PreferenseSetting.IPAddress = vmPreferences.IPAddress;
+                DataManager.Instance.PreferenseSetting.Port = OptiScoutSettingTool.Common.Utility.ConvInt(vmPreferences.Port);
+                DataManager.Instance.PreferenseSetting.OXFOutputPath = vmPreferences.OutputPath;
 
                 SavePreferences();
             }
