@@ -114,7 +114,6 @@ public partial class OutputSetting : ContentView
                 DispUpdateForCutCondition();
                 return;
             }
-            string selectMedia = _model.MaterialMedia!;
             MaterialInfoData selectedMaterialInfo = _model.MaterialThick!;
 
             string ipStr = DataManager.Instance.PreferenseSetting.IPAddress;
@@ -285,11 +284,11 @@ public partial class OutputSetting : ContentView
 
                 if (materialMethods != null)
                 {
-                    var materialMethods2 = materialMethods.Where(a => a.Type.Equals(spotColor.CutSpotColorName));
-                    if (materialMethods2 != null &&
-                        materialMethods2.Count() > 0)
+                    var matchedMethods = materialMethods.Where(a => a.Type.Equals(spotColor.CutSpotColorName));
+                    if (matchedMethods != null &&
+                        matchedMethods.Count() > 0)
                     {
-                        var selectMethod = materialMethods2.First();
+                        var selectMethod = matchedMethods.First();
                         data.Method = selectMethod.Type;
                         spotColor.MaterialMethod = selectMethod;
                     }
