@@ -37,7 +37,7 @@ namespace OptiScoutSettingTool.Common
 
                     // XMLをクラスにデシリアル
                     loStream.Position = 0;
-                    loCopy = (T)loXmlSerializer.Deserialize(loStream);
+                    loCopy = loXmlSerializer.Deserialize(loStream);
                 }
             }
             catch (Exception loEx)
@@ -71,8 +71,7 @@ namespace OptiScoutSettingTool.Common
         /// <returns></returns>
         public static string GetAppExternalFileDir()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            return dir;
+            return AppDomain.CurrentDomain.BaseDirectory;
         }
 
         /// <summary>
@@ -214,15 +213,15 @@ namespace OptiScoutSettingTool.Common
         /// <returns>true:成功 / false:失敗(一度も設定送信していない場合など)</returns>
         public static bool SaveMaterialInfo(Data.MaterialInfosWithDateTime dt)
         {
-            var Path = @"C:\GaltenexCmn\RL7\OST\MaterialInfos.txt";
+            var filePath = @"C:\GaltenexCmn\RL7\OST\MaterialInfos.txt";
 
-            var dir = System.IO.Path.GetDirectoryName(Path);
+            var dir = Path.GetDirectoryName(filePath);
             if (dir != null)
             {
                 Directory.CreateDirectory(dir);
 
                 var xml = Utility.SerializeXmlData(dt);
-                using (var writer = new StreamWriter(Path, false, new UTF8Encoding(false)))
+                using (var writer = new StreamWriter(filePath, false, new UTF8Encoding(false)))
                 {
                     writer.Write(xml);
                 }
