@@ -46,14 +46,12 @@ public partial class RGBSettings : ContentPage
             }
             else
             {
-                string message = Resouce.ErrRGBSetting1;
-                await DisplayAlert("Error", message, Resouce.ButtonOK);
+                await DisplayAlert("Error", Resouce.ErrRGBSetting1, Resouce.ButtonOK);
             }
         }
         else
         {
-            string message = Resouce.ErrRGBSetting2;
-            await DisplayAlert("Error", message, Resouce.ButtonOK);
+            await DisplayAlert("Error", Resouce.ErrRGBSetting2, Resouce.ButtonOK);
         }
     }
 
