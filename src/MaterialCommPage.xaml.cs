@@ -10,7 +10,6 @@ public partial class MaterialCommPage : ContentPage
     private int _port;
     private Func<string, int, Task<string>> _func;
 
-    public delegate bool Func(string ip, int port);
     public MaterialCommPage(Func<string, int, Task<string>> func, string ip, int port)
     {
         InitializeComponent();
